@@ -18,6 +18,7 @@ using System.Net.Security;
 using System.Net.NetworkInformation;
 using System.Dynamic;
 using System.Linq;
+using SelroRel;
 
 namespace TestAuthentication3
 {

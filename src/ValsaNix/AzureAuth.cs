@@ -85,7 +85,7 @@ namespace ValsaNix
                     BrokerOptions broker = new BrokerOptions(BrokerOptions.OperatingSystems.Windows);
 
                     ThisApplication = Microsoft.Identity.Client.Broker.BrokerExtension.WithBroker(
-                        PublicClientApplicationBuilder.Create(clientId).WithAuthority(AzureCloudInstance.AzurePublic, tenantId: authority, validateAuthority: true),
+                        PublicClientApplicationBuilder.Create(clientId).WithAuthority(AzureCloudInstance.AzurePublic, tenant: authority, validateAuthority: true),
                         broker)
                     .WithParentActivityOrWindow(() => formHandle)
                     .WithRedirectUri($"ms-appx-web://microsoft.aad.brokerplugin/{clientId}")
@@ -94,7 +94,7 @@ namespace ValsaNix
                 else
                 {
                     ThisApplication = PublicClientApplicationBuilder.Create(clientId)
-                    .WithAuthority(AzureCloudInstance.AzurePublic, tenantId: authority, validateAuthority: true)
+                    .WithAuthority(AzureCloudInstance.AzurePublic, tenant: authority, validateAuthority: true)
                     .WithDefaultRedirectUri()       // The redirect URI configured in Azure Portal Mobil and desktop applications
                     .Build();
                 }
@@ -244,7 +244,7 @@ namespace ValsaNix
             // Cache file lives in the per-user local application data folder, created if absent.
             string appFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TestAuthentication3");
             Directory.CreateDirectory(appFolder);
-            var storageProps = new StorageCreationPropertiesBuilder(Path.Combine(appFolder, "msal_cache.bin"), appFolder).Build();
+            var storageProps = new StorageCreationPropertiesBuilder(Path.Combine(appFolder, "msal_cache.bin"), appFolder).WithLinuxUnprotectedFile().Build();
 
             // This hooks up the cross-platform cache into MSAL
             var cacheHelper = MsalCacheHelper.CreateAsync(storageProps).Result;
@@ -261,6 +261,18 @@ namespace ValsaNix
             Notifications = string.Empty;
         }
         #endregion
+    }
+
+    /// <summary>
+    /// Result carries the Azure token; AccessToken carries the token from the standard provider
+    /// path.
+    /// </summary>
+    public class AsyncAuthResult
+    {
+        public bool Status;
+        public AuthenticationResult? Result;
+        public string Error = "";
+        public string AccessToken = "";
     }
 
     public class Oauth2SettingsAzure

@@ -419,15 +419,4 @@ namespace ValsaNix
 
         #endregion
     }
-    /// <summary>
-    /// Result carries the Azure token; AccessToken carries the token from the standard provider
-    /// path.
-    /// </summary>
-    public class AsyncAuthResult
-    {
-        public bool Status;
-        public AuthenticationResult? Result;
-        public string Error = "";
-        public string AccessToken = "";
-    }
 }

@@ -1,0 +1,6 @@
+namespace TalbeToGateway
+{
+    public enum ApiCommandManage
+    {
+    }
+}
