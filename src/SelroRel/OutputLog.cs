@@ -35,7 +35,7 @@ public static class OutputLog
 
     public static string LOG_NET_STATUS(string message, AsyncResponse statusCode)
     {
-        Console.WriteLine($" {message} (Status Code: {statusCode})");
+        Console.WriteLine($" {message} (Status Code: {statusCode.StatusCode})");
         return message;
     }
 

@@ -35,13 +35,13 @@ namespace SelroRel
             if (Math.Max(sNew.Length, sOld.Length) > Math.Pow(2, 31))
                 throw (new Exception("\nMaximum string length in Levenshtein.LD is " + Math.Pow(2, 31) + ".\nYours is " + Math.Max(sNew.Length, sOld.Length) + "."));
 
-            // An empty string against another gives the raw length, not a percentage; both empty
-            // gives 0, which also avoids dividing by zero below.
+            // An empty string against a non-empty one gives 100; both empty gives 0, which also
+            // avoids dividing by zero below.
             if (lenNew == 0)
-                return lenOld;
+                return lenOld == 0 ? 0 : 100;
 
             if (lenOld == 0)
-                return lenNew;
+                return 100;
 
             // Full (n+1)x(m+1) matrix, so memory grows with the product of both lengths.
             d = new int[lenNew + 1, lenOld + 1];
@@ -101,9 +101,8 @@ namespace SelroRel
                 Tuple<int, int> tupItem = new Tuple<int, int>(i, w);
                 retValues.Add(tupItem);
             }
-            // The parameters are swapped, so this sorts by descending percentage, least similar
-            // first.
-            retValues.Sort(delegate (Tuple<int, int> p2, Tuple<int, int> p1)
+            // Sorted ascending, closest first.
+            retValues.Sort(delegate (Tuple<int, int> p1, Tuple<int, int> p2)
             {
                 return p1.Item2.CompareTo(p2.Item2);
             });
@@ -120,7 +119,7 @@ namespace SelroRel
                 Tuple<int, int> tupItem = new Tuple<int, int>(i, w);
                 retValues.Add(tupItem);
             }
-            retValues.Sort(delegate (Tuple<int, int> p2, Tuple<int, int> p1)
+            retValues.Sort(delegate (Tuple<int, int> p1, Tuple<int, int> p2)
             {
                 return p1.Item2.CompareTo(p2.Item2);
             });

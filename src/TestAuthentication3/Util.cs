@@ -374,8 +374,8 @@ namespace TestAuthentication3
                             {
                                 using (FileStream fsData = new FileStream(destinationPath, FileMode.Create))
                                 {
-                                    // ms sits at its end after CopyToAsync, so this copy writes
-                                    // nothing unless the position is reset to 0 first.
+                                    // ms sits at its end after CopyToAsync, so it is rewound first.
+                                    ms.Position = 0;
                                     ms.CopyTo(fsData);
                                     fsData.Flush();
                                 }
