@@ -156,7 +156,9 @@ public class FormJobTests
         control<TextBox>(form, "txtBody").Text = "query=1";
         control<TextBox>(form, "txtFilePath").Text = path;
 
-        string result = send(form);
+        string result;
+        using (File.OpenRead(path))
+            result = send(form);
         File.Delete(path);
 
         Assert.Contains("name=file", body);

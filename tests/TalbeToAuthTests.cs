@@ -15,6 +15,18 @@ public class TalbeToAuthTests
     }
 
     [Fact]
+    public void Clone_KeepsTypeKerberosAndPreAuthenticate()
+    {
+        var saml = new TalbeToAuth("saml") { AuthenticationType = AuthCode.SAML, Kerberos = true, PreAuthenticate = false };
+
+        var clone = saml.Clone();
+
+        Assert.Equal(AuthCode.SAML, clone.AuthenticationType);
+        Assert.True(clone.Kerberos);
+        Assert.False(clone.PreAuthenticate);
+    }
+
+    [Fact]
     public void GetCredentialCache_RefusesIntegratedBlankUrlAndBlankDomain()
     {
         var integrated = new TalbeToAuth { Domain = "corp", UserId = "alice" };

@@ -62,6 +62,29 @@ public class UtilTests
     }
 
     [Fact]
+    public void DownloadAndUploads_SendTheBearerToken()
+    {
+        var authorizations = new List<string>();
+        using var server = new TestServer(c =>
+        {
+            authorizations.Add(c.Request.Headers["Authorization"]);
+            TestServer.ReadBody(c.Request);
+            TestServer.Reply(c.Response, 200, s_content);
+        });
+        var auth = new TalbeToAuth { AuthenticationType = AuthCode.GoogleOpenConnect };
+        auth.SetBearerTokenString("token1");
+        string path = Path.GetTempFileName();
+
+        Util.DownloadFile(server.Url, path, auth, new AsyncResponse());
+        Util.UploadFile(server.Url, path, auth, new AsyncResponse());
+        Util.UploadFileAPI(server.Url, path, auth, new AsyncResponse());
+        Util.UploadFileAPI(server.Url, path, auth, new AsyncResponse(), "param");
+        File.Delete(path);
+
+        Assert.Equal(Enumerable.Repeat("Bearer token1", 4), authorizations);
+    }
+
+    [Fact]
     public void Requests_RefusedBeforeSending()
     {
         bool reached = false;

@@ -333,7 +333,7 @@ namespace SelroRel
             }
             catch (Exception exc)
             {
-                int len = base64EncodedData.Length;
+                int len = base64EncodedData?.Length ?? 0;
                 // Caps the logged text at 199 characters plus " ...".
                 string lead = len > 200 ? base64EncodedData.Substring(0, 200 - 1) + " ..." : base64EncodedData;
                 OutputLog.PROCESS_EXCEPTION("Error converting Base64 string:'" + lead + "'", exc);

@@ -76,7 +76,8 @@ namespace TestAuthentication3
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.SetHighDpiMode(HighDpiMode.SystemAware);
+            // The configured mode, since the process's DPI awareness can be set only once.
+            Application.SetHighDpiMode((HighDpiMode)TestAuthentication3.Properties.Settings.Default.DpiMode);
         }
     }
 }

@@ -35,6 +35,9 @@ namespace TestAuthentication3
         {
             Name = other.Name;
             IntegratedAuth = other.IntegratedAuth;
+            AuthenticationType = other.AuthenticationType;
+            Kerberos = other.Kerberos;
+            PreAuthenticate = other.PreAuthenticate;
             Domain = other.Domain;
             UserId = other.UserId;
             EncryptedPassword = other.EncryptedPassword;

@@ -332,6 +332,7 @@ namespace TestAuthentication3
             }
             using (var httpClient = new HttpClient(handler))
             {
+                addBearerToken(httpClient, auth);
                 // With compress false no Accept-Encoding is sent, so the server should reply
                 // uncompressed and the body is streamed straight to disk.
                 httpClient.DefaultRequestHeaders.AcceptEncoding.Clear();
@@ -480,10 +481,11 @@ namespace TestAuthentication3
                 using (var client = new HttpClient(handler))
                 using (var form = new MultipartFormDataContent())
                 {
+                    addBearerToken(client, auth);
                     var filename = Path.GetFileName(filePath);
-                    // The file is opened for reading with the default share mode and is closed
+                    // The file is opened for reading, shared with other readers, and is closed
                     // only when the form disposes its parts.
-                    var fileContent = new StreamContent(File.Open(filePath, FileMode.Open));
+                    var fileContent = new StreamContent(File.OpenRead(filePath));
                     var fileparam = new StringContent(param);
 
                     form.Add(fileContent, "file", filename);
@@ -534,6 +536,7 @@ namespace TestAuthentication3
                 using (var client = new HttpClient(handler))
                 using (var form = new MultipartFormDataContent())
                 {
+                    addBearerToken(client, auth);
                     var data = await File.ReadAllBytesAsync(filePath);
                     using (HttpContent fileContent = new ByteArrayContent(data))
                     {
@@ -586,6 +589,7 @@ namespace TestAuthentication3
                 using (var httpClient = new HttpClient(handler))
                 using (var content = new ByteArrayContent(data))
                 {
+                    addBearerToken(httpClient, auth);
                     content.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
 
                     var response = await httpClient.PutAsync(url, content);
@@ -735,8 +739,8 @@ namespace TestAuthentication3
                     break;
                 case AuthCode.AzureOpenConnect:
                 case AuthCode.GoogleOpenConnect:
-                    // The token is only checked here; the Authorization header is set later in
-                    // sendRequest, so downloads and uploads send no bearer token.
+                    // The token is only checked here; the Authorization header is set later on
+                    // each request's client.
                     var tokenString = auth.GetBearerTokenString();
                     if (tokenString == null)
                     {
@@ -764,5 +768,13 @@ namespace TestAuthentication3
             return true;
         }
 
+        /// <summary>
+        /// Sends the token set on auth as the bearer Authorization header for the two token types.
+        /// </summary>
+        static void addBearerToken(HttpClient client, TalbeToAuth auth)
+        {
+            if (auth.AuthenticationType == AuthCode.AzureOpenConnect || auth.AuthenticationType == AuthCode.GoogleOpenConnect)
+                client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", auth.GetBearerTokenString());
+        }
     }
 }

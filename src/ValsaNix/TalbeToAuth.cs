@@ -1,5 +1,6 @@
 using System;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -13,8 +14,8 @@ using SelroRel.SoaBrowser;
 namespace ValsaNix
 {
     /// <summary>
-    /// Holds one sign-in profile; only Name, the integrated flag, Kerberos, Domain, UserId, the
-    /// encrypted password, KeepPassword and certificate data travel through Clone.
+    /// Holds one sign-in profile; Clone copies the sign-in settings and the platform, not the
+    /// timeout, window handle, per-call flags or bearer token.
     /// </summary>
     public class TalbeToAuth
     {
@@ -31,6 +32,8 @@ namespace ValsaNix
         public string Domain { get; set; } = "";
         public string UserId { get; set; } = "";
         public int TimeoutSeconds { get; set; } = 40;
+        // A window handle, which System.Text.Json cannot write or read, stays out of the JSON.
+        [JsonIgnore]
         public nint FormHandle { get; set; } = nint.Zero;
 
         private string m_notifications = "";
@@ -90,13 +93,18 @@ namespace ValsaNix
             new TalbeToAuth(Name).copyFrom(this);
 
         /// <summary>
-        /// AuthenticationType is set only through IsIntegratedAuth, so a token profile copies as
-        /// Basic; token settings, timeout and flags keep their defaults.
+        /// The token settings objects are shared with the source, not copied.
         /// </summary>
         private TalbeToAuth copyFrom(TalbeToAuth other)
         {
+            _platform = other._platform;
             Name = other.Name;
             IsIntegratedAuth = other.IsIntegratedAuth;
+            AuthenticationType = other.AuthenticationType;
+            AzureSettings = other.AzureSettings;
+            StandardSettings = other.StandardSettings;
+            GoogleSettings = other.GoogleSettings;
+            PreAuthenticate = other.PreAuthenticate;
             Kerberos = other.Kerberos;
             Domain = other.Domain;
             UserId = other.UserId;
@@ -359,8 +367,8 @@ namespace ValsaNix
                 // The password is blanked only for the duration of the JSON write, then restored
                 // in finally so this object keeps it.
                 if (!KeepPassword) m_password = "";
-                // Every public property is written, including the token settings objects and the
-                // encrypted password when KeepPassword is set.
+                // Every public property but FormHandle is written, including the token settings
+                // objects and the encrypted password when KeepPassword is set.
                 res = UtilString.Base64Encode( // serializes this-TalbeToAuth
                         JsonSerializer.Serialize(this)); 
             }
