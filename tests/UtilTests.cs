@@ -62,7 +62,7 @@ public class UtilTests
     }
 
     [Fact]
-    public void DownloadAndUploads_SendTheBearerToken()
+    public void RequestDownloadAndUploads_SendTheBearerToken()
     {
         var authorizations = new List<string>();
         using var server = new TestServer(c =>
@@ -75,13 +75,14 @@ public class UtilTests
         auth.SetBearerTokenString("token1");
         string path = Path.GetTempFileName();
 
+        Util.Get(server.Url, "", auth, new AsyncResponse());
         Util.DownloadFile(server.Url, path, auth, new AsyncResponse());
         Util.UploadFile(server.Url, path, auth, new AsyncResponse());
         Util.UploadFileAPI(server.Url, path, auth, new AsyncResponse());
         Util.UploadFileAPI(server.Url, path, auth, new AsyncResponse(), "param");
         File.Delete(path);
 
-        Assert.Equal(Enumerable.Repeat("Bearer token1", 4), authorizations);
+        Assert.Equal(Enumerable.Repeat("Bearer token1", 5), authorizations);
     }
 
     [Fact]

@@ -649,19 +649,8 @@ namespace TestAuthentication3
                 // Closing the connection after each request stops a reused authenticated
                 // connection from carrying over between tests.
                 httpClient.DefaultRequestHeaders.ConnectionClose = true;
-                if (auth.AuthenticationType == AuthCode.AzureOpenConnect)
-                {
-                    var tokenString = auth.GetBearerTokenString();
-                    httpClient.DefaultRequestHeaders.Authorization =
-                        new AuthenticationHeaderValue("Bearer", tokenString);
-                }
-                else if (auth.AuthenticationType == AuthCode.GoogleOpenConnect)
-                {
-                    var tokenString = auth.GetBearerTokenString();
-                    httpClient.DefaultRequestHeaders.Authorization =
-                        new AuthenticationHeaderValue("Bearer", tokenString);
-                }
-                else if (auth.AuthenticationType == AuthCode.Basic && auth.PreAuthenticate == true)
+                addBearerToken(httpClient, auth);
+                if (auth.AuthenticationType == AuthCode.Basic && auth.PreAuthenticate == true)
                 {
                     var pwd = auth.GetPassword(out bool res);
                     if (res)
