@@ -55,7 +55,6 @@ namespace SelroRel
         /// </summary>
         public bool AttentionNeeded(out List<string> zipUpdNeeded, out List<string> errs)
         {
-            List<string> repl = new List<string>();
             errs = new List<string>();
             zipUpdNeeded = new List<string>();
             // Null or empty request list is reported as a single error and skips the per-directory
@@ -67,13 +66,13 @@ namespace SelroRel
             }
             foreach (string reqDir in RequestedDataDirectories)
             {
-                bool bFound1 = this.LatestServiceUpdate.TryGetValue(reqDir, out DateTime v1);
-                bool bFound2 = ZipFilesUpdate.TryGetValue(reqDir, out DateTime v2);
+                bool serviceFound = this.LatestServiceUpdate.TryGetValue(reqDir, out DateTime serviceUpdate);
+                bool zipFound = ZipFilesUpdate.TryGetValue(reqDir, out DateTime zipUpdate);
                 // A directory missing from LatestServiceUpdate is an error and is never also
                 // queued for a zip update; one with no zip entry is queued.
-                if (!bFound1)
+                if (!serviceFound)
                     errs.Add("Subdirectory missing: " + this.RegistryRoot + @"data\" + reqDir);
-                else if (!bFound2 || this.ZipFilesUpdate[reqDir] < this.LatestServiceUpdate[reqDir])
+                else if (!zipFound || zipUpdate < serviceUpdate)
                     zipUpdNeeded.Add(reqDir);
             }
 

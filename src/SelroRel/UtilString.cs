@@ -10,7 +10,7 @@ namespace SelroRel
 {
     public class UtilString
     {
-        static char[] c_std = null;
+        static char[] c_invalidNameChars = null;
         static string c_sepString = new string(new char[1] { '\u00A0' });
 
         private static int minimum(int a, int b, int c)
@@ -67,10 +67,9 @@ namespace SelroRel
                 }
             }
 
-            int iLen = Math.Max(lenNew, lenOld);
             // length of longer string
-            int w = 100 * d[lenNew, lenOld] / iLen;
-            return w;
+            int iLen = Math.Max(lenNew, lenOld);
+            return 100 * d[lenNew, lenOld] / iLen;
         }
 
         /// <summary>
@@ -222,14 +221,13 @@ namespace SelroRel
             char[] invalidName = System.IO.Path.GetInvalidFileNameChars();
             char[] custIN = { '&', '=', ' ' };
 
-            int[] allIn = new int[invalidName.Length + custIN.Length];
+            char[] allIn = new char[invalidName.Length + custIN.Length];
             Array.Copy(invalidName, allIn, invalidName.Length);
             Array.Copy(custIN, 0, allIn, invalidName.Length, custIN.Length);
 
-            foreach (int c in allIn)
+            foreach (char c in allIn)
             {
-                char c1 = (char)c;
-                strOut = strOut.Replace(c1, '_');
+                strOut = strOut.Replace(c, '_');
             }
             return strOut;
         }
@@ -241,33 +239,33 @@ namespace SelroRel
 
             // Built lazily once and shared; '<' and '>' are allowed in names here even though they
             // are invalid in file names.
-            if (c_std == null)
+            if (c_invalidNameChars == null)
             {
-                var handle = System.IO.Path.GetInvalidFileNameChars().ToList();
-                handle.Remove('<');
-                handle.Remove('>');
-                c_std = handle.ToArray();
+                var invalidChars = System.IO.Path.GetInvalidFileNameChars().ToList();
+                invalidChars.Remove('<');
+                invalidChars.Remove('>');
+                c_invalidNameChars = invalidChars.ToArray();
             }
-            if (strIn.IndexOfAny(c_std) != -1)
+            if (strIn.IndexOfAny(c_invalidNameChars) != -1)
                 return false;
             return true;
         }
 
         public static string AsStandardText(string strIn)
         {
-            string concern2(string strIn2)
+            string toLineBreaks(string text)
             {
                 // Turns escaped "\r\n" and "\n" text and <br/> tags into real CRLF line breaks;
                 // the "\r\n" escape is replaced first so its "\n" part is not doubled.
                 return System.Text.RegularExpressions.Regex.Replace(
-                    strIn2.Replace("\\r\\n", "\r\n").Replace("\\n", "\r\n"),
+                    text.Replace("\\r\\n", "\r\n").Replace("\\n", "\r\n"),
                     @"<br/>",
                     "\r\n",
                     RegexOptions.IgnoreCase
                     );
             }
 
-            return concern2(strIn);
+            return toLineBreaks(strIn);
         }
         /// <summary>
         /// Returns the first differing index. When one string is a prefix of the other it returns
