@@ -60,7 +60,7 @@ public class WinFormsPlatformService : IPlatformService
 
         using var timeoutTimer = new System.Windows.Forms.Timer();
         // The limit gets 30 seconds of grace, so 10 gives 40000 ms.
-        timeoutTimer.Interval = ((timeoutSeconds + 30) * 1000);
+        timeoutTimer.Interval = (timeoutSeconds + 30) * 1000;
         timeoutTimer.Tick += (s, e) =>
         {
             internalError = $"Timeout waiting for {taskName}!";

@@ -64,7 +64,7 @@ namespace TestAuthentication3
             }
             set
             {
-                if (value == true)
+                if (value)
                 {
                     AuthenticationType = AuthCode.WindowsIntegrated;
                 }
@@ -115,9 +115,7 @@ namespace TestAuthentication3
         public string GetPassword(out bool ok)
         {
             ok = true;
-            {
-                return m_password;
-            }
+            return m_password;
         }
         public void SetBearerTokenString(string token)
         {
@@ -167,8 +165,7 @@ namespace TestAuthentication3
             {
                 return null;
             }
-            string passw;
-            passw = GetPassword(out bool pwOk);
+            string passw = GetPassword(out bool pwOk);
             if (!pwOk)
             {
                 return null;

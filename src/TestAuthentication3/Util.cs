@@ -32,19 +32,18 @@ namespace TestAuthentication3
         {
             Dictionary<string, X509Certificate2> eligibleCerts = new Dictionary<string, X509Certificate2>();
             var locations = Enum.GetValues(typeof(StoreLocation));
-            foreach (StoreLocation storeName1 in locations)
+            foreach (StoreLocation storeLocation in locations)
             {
                 var names = Enum.GetValues(typeof(StoreName));
                 foreach (StoreName storeName in names)
                 {
-                    var store = new X509Store(storeName, storeName1);
+                    var store = new X509Store(storeName, storeLocation);
                     try
                     {
                         // OpenExistingOnly makes stores that do not exist throw
                         // CryptographicException, which the empty catch turns into a skip; the
                         // store is then left unclosed because Close is only reached on success.
                         store.Open(OpenFlags.OpenExistingOnly);
-                        var c = store.Certificates;
                         var certs = GetEligibleClientCertificates(store.Certificates, false);
                         foreach (var cert in certs)
                         {
@@ -62,7 +61,7 @@ namespace TestAuthentication3
 
                         store.Close();
                     }
-                    catch (System.Security.Cryptography.CryptographicException e)
+                    catch (System.Security.Cryptography.CryptographicException)
                     {
 
                     }
@@ -96,14 +95,8 @@ namespace TestAuthentication3
                         if (ext is X509EnhancedKeyUsageExtension eku)
                         {
                             found = true;
-                            var s = "";
-                            var derBytes = cert.RawData;
                             foreach (var x in eku.EnhancedKeyUsages)
                             {
-                                s += " : " + (String.IsNullOrWhiteSpace(x.FriendlyName)
-                                        ? x.Value + "(no name)"
-                                        : x.FriendlyName);         // EKU from the certificate
-
                                 if (x.Value.Equals(clientAuthenticationOID.Value))
                                 {
                                     foundEKU = true;
@@ -490,8 +483,7 @@ namespace TestAuthentication3
 
                     form.Add(fileContent, "file", filename);
                     form.Add(fileparam, "Param");
-                    var m = HttpMethod.Post;
-                    var httpRqMsg = new HttpRequestMessage(m, url) { Content = form };
+                    var httpRqMsg = new HttpRequestMessage(HttpMethod.Post, url) { Content = form };
                     var response = await client.SendAsync(httpRqMsg);
                     var body = await response.Content.ReadAsStringAsync();
                     returnStatus.StatusCode = response.StatusCode;
@@ -513,7 +505,7 @@ namespace TestAuthentication3
             {
                 var msg = "upload file (via API): '" + url + "'  -- ERROR(S): " + x.Message +
                             (x.InnerException == null ? "" : x.InnerException.Message);
-                returnStatus.Response = msg; ;
+                returnStatus.Response = msg;
             }
         }
 
@@ -567,7 +559,7 @@ namespace TestAuthentication3
             {
                 var msg = "upload file (via API): '" + url + "'  -- ERROR(S): " + x.Message +
                             (x.InnerException == null ? "" : x.InnerException.Message);
-                returnStatus.Response = msg; ;
+                returnStatus.Response = msg;
             }
         }
         /// <summary>
@@ -613,7 +605,7 @@ namespace TestAuthentication3
             {
                 var msg = "upload file: '" + url + "'  -- ERROR(S): " + x.Message +
                             (x.InnerException == null ? "" : x.InnerException.Message);
-                returnStatus.Response = msg; ;
+                returnStatus.Response = msg;
             }
         }
 
@@ -650,16 +642,16 @@ namespace TestAuthentication3
                 // connection from carrying over between tests.
                 httpClient.DefaultRequestHeaders.ConnectionClose = true;
                 addBearerToken(httpClient, auth);
-                if (auth.AuthenticationType == AuthCode.Basic && auth.PreAuthenticate == true)
+                if (auth.AuthenticationType == AuthCode.Basic && auth.PreAuthenticate)
                 {
                     var pwd = auth.GetPassword(out bool res);
                     if (res)
                     {
-                        var dom = String.IsNullOrEmpty(auth.Domain) ? auth.UserId : auth.Domain + "\\" + auth.UserId;
+                        var userName = String.IsNullOrEmpty(auth.Domain) ? auth.UserId : auth.Domain + "\\" + auth.UserId;
                         httpClient.DefaultRequestHeaders.Authorization =
                             new AuthenticationHeaderValue("Basic",
                                 Convert.ToBase64String(
-                                    System.Text.Encoding.UTF8.GetBytes($"{dom}:{pwd}")));
+                                    System.Text.Encoding.UTF8.GetBytes($"{userName}:{pwd}")));
                     }
                 }
                 try
