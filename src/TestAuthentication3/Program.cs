@@ -4,7 +4,7 @@ using System.Security.Principal;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using BrineMex;
-using BRIVANIX ;
+using BRIVANIX;
 using System.Runtime.InteropServices;
 
 namespace TestAuthentication3

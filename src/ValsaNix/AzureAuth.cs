@@ -72,9 +72,9 @@ namespace ValsaNix
             string authority = config.TenantId;
             string clientId = config.ClientId;
             string[] scopes = config.Scopes;
-            // Both non-force branches give SelectAccount, so reinitialize alone changes only
+            // Without forceLogin the prompt is SelectAccount, so reinitialize alone changes only
             // whether the cache is cleared.
-            Prompt promptMode = forceLogin ? Prompt.ForceLogin : (reinitialize ? Prompt.SelectAccount : Prompt.SelectAccount);
+            Prompt promptMode = forceLogin ? Prompt.ForceLogin : Prompt.SelectAccount;
 
             if (startOver || ThisApplication == null)
             {

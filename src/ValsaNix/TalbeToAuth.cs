@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using Duende.IdentityModel.OidcClient;
 using Microsoft.Identity.Client;
 using SelroRel;
-using SelroRel.SoaBrowser;
+using static SelroRel.SoaBrowser;
 
 namespace ValsaNix
 {
