@@ -34,7 +34,6 @@ namespace TestAuthentication3
         private TalbeToAuth copyFrom(TalbeToAuth other)
         {
             Name = other.Name;
-            IntegratedAuth = other.IntegratedAuth;
             AuthenticationType = other.AuthenticationType;
             Kerberos = other.Kerberos;
             PreAuthenticate = other.PreAuthenticate;

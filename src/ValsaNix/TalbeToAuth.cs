@@ -99,7 +99,6 @@ namespace ValsaNix
         {
             _platform = other._platform;
             Name = other.Name;
-            IsIntegratedAuth = other.IsIntegratedAuth;
             AuthenticationType = other.AuthenticationType;
             AzureSettings = other.AzureSettings;
             StandardSettings = other.StandardSettings;
